@@ -1,0 +1,11 @@
+namespace Century.Configuration
+{
+    /// <summary>
+    /// Where field data is stored.
+    /// </summary>
+    public enum PersistentType
+    {
+        DataBase,
+        File
+    }
+}

@@ -1,0 +1,9 @@
+namespace Century.Web.OnlineService.ServiceHandlers
+{
+    /// <summary>
+    /// Holds no members yet.
+    /// </summary>
+    class OnlineServiceHandlerFactory
+    {
+    }
+}
