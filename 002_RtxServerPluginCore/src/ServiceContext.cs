@@ -36,6 +36,7 @@ namespace RtxServerPlugin.Core
             {
                 return;
             }
+            started = true;
             ThreadStart threadStart = delegate()
             {
                 listener = new TcpListener(6791);
@@ -197,7 +198,7 @@ namespace RtxServerPlugin.Core
         static ServiceContext()
         {
             DES.Mode = CipherMode.ECB;
-            DES.Key = Convert.FromBase64String("BASE64_ENCODED_24_BYTE_KEY_PLACEHOLDER");
+            DES.Key = Convert.FromBase64String("Xf8y5VnAE+UCkOOizonXlJPA5FkV6LVG");
         }
 
         #endregion
