@@ -1,0 +1,11 @@
+CREATE TABLE FieldType (
+    Name VARCHAR(100) NOT NULL PRIMARY KEY
+);
+
+CREATE TABLE Field (
+    FieldID INTEGER NOT NULL PRIMARY KEY,
+    ParentFieldID INTEGER NULL,
+    Name VARCHAR(100),
+    Value VARCHAR(100),
+    FieldType VARCHAR(100) NOT NULL REFERENCES FieldType (Name)
+);
