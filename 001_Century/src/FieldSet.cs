@@ -86,7 +86,6 @@ namespace Century
             public string Name
             {
                 get { return (string)this["Name"]; }
-                set { this["Name"] = value; }
             }
 
             public FieldRow[] GetFieldRows()
@@ -105,7 +104,6 @@ namespace Century
             public int FieldID
             {
                 get { return (int)this["FieldID"]; }
-                set { this["FieldID"] = value; }
             }
 
             public int ParentFieldID
