@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data.Common;
@@ -57,13 +58,7 @@ namespace Century
                 fieldSet.WriteXml(config.FilePath);
                 return;
             }
-            using (DbConnection connection = CreateConnection(config))
-            {
-                foreach (string tableName in TableNames)
-                {
-                    CreateAdapter(connection, tableName).Update(fieldSet, tableName);
-                }
-            }
+            ForEachTable(config, (adapter, tableName) => adapter.Update(fieldSet, tableName));
         }
 
         private static FieldSet Load(FieldConfig config)
@@ -77,40 +72,32 @@ namespace Century
                 }
                 return fieldSet;
             }
-            using (DbConnection connection = CreateConnection(config))
-            {
-                foreach (string tableName in TableNames)
-                {
-                    CreateAdapter(connection, tableName).Fill(fieldSet, tableName);
-                }
-            }
+            ForEachTable(config, (adapter, tableName) => adapter.Fill(fieldSet, tableName));
             return fieldSet;
         }
 
         /// <summary>
-        /// The connection string named ConnectionName; its providerName picks the ADO.NET provider.
+        /// Hands action an adapter for each table that reads the whole table and writes changes
+        /// back through the provider's command builder, over the connection string named
+        /// ConnectionName, whose providerName picks the ADO.NET provider.
         /// </summary>
-        private static DbConnection CreateConnection(FieldConfig config)
+        private static void ForEachTable(FieldConfig config, Action<DbDataAdapter, string> action)
         {
             ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[config.ConnectionName];
-            DbConnection connection = DbProviderFactories.GetFactory(settings.ProviderName).CreateConnection();
-            connection.ConnectionString = settings.ConnectionString;
-            return connection;
-        }
-
-        /// <summary>
-        /// An adapter that reads the whole table and writes changes back through the provider's
-        /// command builder.
-        /// </summary>
-        private static DbDataAdapter CreateAdapter(DbConnection connection, string tableName)
-        {
-            DbProviderFactory factory = DbProviderFactories.GetFactory(connection);
-            DbDataAdapter adapter = factory.CreateDataAdapter();
-            adapter.SelectCommand = connection.CreateCommand();
-            adapter.SelectCommand.CommandText = "SELECT * FROM " + tableName;
-            DbCommandBuilder builder = factory.CreateCommandBuilder();
-            builder.DataAdapter = adapter;
-            return adapter;
+            DbProviderFactory factory = DbProviderFactories.GetFactory(settings.ProviderName);
+            using (DbConnection connection = factory.CreateConnection())
+            {
+                connection.ConnectionString = settings.ConnectionString;
+                foreach (string tableName in TableNames)
+                {
+                    DbDataAdapter adapter = factory.CreateDataAdapter();
+                    adapter.SelectCommand = connection.CreateCommand();
+                    adapter.SelectCommand.CommandText = "SELECT * FROM " + tableName;
+                    DbCommandBuilder builder = factory.CreateCommandBuilder();
+                    builder.DataAdapter = adapter;
+                    action(adapter, tableName);
+                }
+            }
         }
     }
 }
