@@ -61,7 +61,10 @@ namespace Tests
             color.AddField("dark", "Very dark red", "darker");
             color.AddField(null, "Blue", "blue");
             color.AddField("blue", "Navy", "navy");
+            color.AddField("light", "Pale red", "pale");
             color.DeleteField("light");
+            Assert.Equal(new[] { "dark" }, Values(red.Children));
+            Assert.False(color.Fields.ContainsKey("pale"));
             FieldManager.Save(color);
 
             color = FieldManager.GetFieldType("Color");

@@ -78,6 +78,9 @@ namespace Tests
         [Fact]
         public void StartedServiceAnswersLookUpsAndLogsUnknownInstructionsUntilStopped()
         {
+            ServiceContext.Current.Start();
+            ServiceContext.Current.Stop();
+            ServiceContext.CreateDefaultContext();
             ServiceContext context = ServiceContext.Current;
             context.Start();
             context.Start();

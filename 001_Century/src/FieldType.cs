@@ -74,17 +74,26 @@ namespace Century
         }
 
         /// <summary>
-        /// An unknown value is silently ignored. A child is not removed from its parent's Children
-        /// list, and only its own row is marked deleted.
+        /// An unknown value is silently ignored. The field leaves its parent's Children list, and
+        /// its children are deleted with it.
         /// </summary>
         public void DeleteField(string value)
         {
             Field field;
             if (Fields.TryGetValue(value, out field))
             {
+                foreach (Field child in new List<Field>(field.Children))
+                {
+                    DeleteField(child.Value);
+                }
+
                 if (field.Parent == null)
                 {
                     RootFields.Remove(field);
+                }
+                else
+                {
+                    field.Parent.Children.Remove(field);
                 }
 
                 Fields.Remove(field.Value);

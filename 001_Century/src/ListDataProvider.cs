@@ -75,11 +75,11 @@ namespace Century
 			int current = 0;
 			for(int i=start; i < Source.Count; i ++) 
 			{
-				list.Add(Source[i]);
-				current ++;
 				if(current == count) {
 					break;
 				}
+				list.Add(Source[i]);
+				current ++;
 			}
 			return list;			
 		}

@@ -75,17 +75,17 @@ namespace RtxServerPlugin.Core
 
         public void SetFaxAccountRtxID(string accountID, string rtxID)
         {
-            FaxAccount accountA = ServiceContext.Current.Container.GetFaxAccountByRtxID(rtxID);
-            if (accountA!=null)
-            {
-                if (accountID == accountA.AccountID)
-                {
-                    return;
-                }
-                throw new FaxException("此用户已有网络传真号，请误重复分配。");
-            }
             lock(this)
             {
+                FaxAccount accountA = ServiceContext.Current.Container.GetFaxAccountByRtxID(rtxID);
+                if (accountA!=null)
+                {
+                    if (accountID == accountA.AccountID)
+                    {
+                        return;
+                    }
+                    throw new FaxException("此用户已有网络传真号，请误重复分配。");
+                }
                 foreach (FaxAccount accountB in ServiceContext.Current.Container.FaxAccounts)
                 {
                     if (accountB.AccountID == accountID)

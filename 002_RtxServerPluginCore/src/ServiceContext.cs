@@ -36,11 +36,11 @@ namespace RtxServerPlugin.Core
             {
                 return;
             }
+            listener = new TcpListener(6791);
+            listener.Start();
             started = true;
             ThreadStart threadStart = delegate()
             {
-                listener = new TcpListener(6791);
-                listener.Start();
                 try
                 {
                     while (true)
