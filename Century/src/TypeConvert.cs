@@ -29,16 +29,16 @@ namespace Century
             result = "<" + objType.ToString() + ": ";
             // Public fields come first, then public properties, each written as name = value; plus
             // a space.
-            foreach (FieldInfo pi in objType.GetFields())
+            foreach (FieldInfo fi in objType.GetFields())
             {
-                object value = pi.GetValue(obj);
+                object value = fi.GetValue(obj);
                 if (value == null)
                 {
-                    result += pi.Name + " = null; ";
+                    result += fi.Name + " = null; ";
                 }
                 else
                 {
-                    result += pi.Name + " = " + value.ToString() + "; ";
+                    result += fi.Name + " = " + value.ToString() + "; ";
                 }
             }
             foreach (PropertyInfo pi in objType.GetProperties())

@@ -77,20 +77,20 @@ namespace RtxServerPlugin.Core
         {
             lock(this)
             {
-                FaxAccount accountA = ServiceContext.Current.Container.GetFaxAccountByRtxID(rtxID);
-                if (accountA!=null)
+                FaxAccount assignedAccount = ServiceContext.Current.Container.GetFaxAccountByRtxID(rtxID);
+                if (assignedAccount!=null)
                 {
-                    if (accountID == accountA.AccountID)
+                    if (accountID == assignedAccount.AccountID)
                     {
                         return;
                     }
                     throw new FaxException("此用户已有网络传真号，请误重复分配。");
                 }
-                foreach (FaxAccount accountB in ServiceContext.Current.Container.FaxAccounts)
+                foreach (FaxAccount account in ServiceContext.Current.Container.FaxAccounts)
                 {
-                    if (accountB.AccountID == accountID)
+                    if (account.AccountID == accountID)
                     {
-                        accountB.RtxID = rtxID;
+                        account.RtxID = rtxID;
                         return;
                     }
                 }

@@ -15,7 +15,7 @@ namespace Century.Web.OnlineService
         /// <summary>
         /// Stays null until the message is received; a null value means not yet delivered.
         /// </summary>
-        private DateTime? receiverTime;
+        private DateTime? receiveTime;
         private MessageType messageType;
         private string messageBody;
 
@@ -81,8 +81,8 @@ namespace Century.Web.OnlineService
         /// <value>The receive time.</value>
         public DateTime? ReceiveTime
         {
-            get { return receiverTime; }
-            internal set { receiverTime = value; }
+            get { return receiveTime; }
+            internal set { receiveTime = value; }
         }
 
         /// <summary>

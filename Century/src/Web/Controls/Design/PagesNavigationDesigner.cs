@@ -19,9 +19,9 @@ namespace Century.Web.Controls.Design
 		{
 			// The cast throws InvalidCastException if this designer is attached to anything but
 			// PagesNavigation.
-			PagesNavigation oInst = (PagesNavigation) this.Component;
+			PagesNavigation pagesNavigation = (PagesNavigation) this.Component;
 
-			return "<span>世纪分页控件:" + oInst.NoDataAlert + "</span>";
+			return "<span>世纪分页控件:" + pagesNavigation.NoDataAlert + "</span>";
 		}
 	}
 }
