@@ -126,8 +126,7 @@ namespace Century
             }
             XmlSerializer xmlSerializer = new XmlSerializer(type);
             StringReader st = new StringReader(xml);
-            object result = xmlSerializer.Deserialize(st);
-            return result;
+            return xmlSerializer.Deserialize(st);
         }
     }
 }

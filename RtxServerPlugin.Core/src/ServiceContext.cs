@@ -87,8 +87,7 @@ namespace RtxServerPlugin.Core
                 NetworkInstructionReader reader = new NetworkInstructionReader(stream);
                 NetworkInstruction instruction = reader.Read();
 
-                int code = instruction.InstructionCode;
-                switch (code)
+                switch (instruction.InstructionCode)
                 {
                     case 1:
                         GetAccount(stream, instruction);
@@ -161,7 +160,6 @@ namespace RtxServerPlugin.Core
             stream.Read(buffer, 0, buffer.Length);
             stream.Close();
             ICryptoTransform encryptor = DES.CreateEncryptor();
-            ICryptoTransform decryptor = DES.CreateDecryptor();
             byte[] data = encryptor.TransformFinalBlock(buffer, 0, buffer.Length);
 
             using (FileStream fs = new FileStream(DataFile, FileMode.Create, FileAccess.Write))
